@@ -179,10 +179,11 @@ namespace AlleLio
             // The minute comes from the fractional hour, so 13.5 gives 30.
             int dakika = Mathf.FloorToInt((canliSaat - Mathf.FloorToInt(canliSaat)) * 60f);
 
-            // Metin Önbelleği: Metni saniyede 60 kez string olarak değiştirmek RAM patlatır, sadece dakika değiştiğinde değiştiririz
-            if (dakika != sonDakika)
+            // Metin Önbelleği: Metni saniyede 60 kez string olarak değiştirmek RAM patlatır, sadece saat veya dakika değiştiğinde değiştiririz
+            int gunDakikasi = saat * 60 + dakika;
+            if (gunDakikasi != sonDakika)
             {
-                sonDakika = dakika;
+                sonDakika = gunDakikasi;
                 sonGeceDurumu = (saat >= 0 && saat < 4);
                 onbellekMetin = string.Format("{0:00}:{1:00}  ({2})", saat, dakika, sonGeceDurumu ? "Gece" : "Gunduz");
             }

@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using Dorvovik_Core;
+using UnityEngine;
 using Xunit;
 
 namespace AlleLio.Tests
@@ -36,6 +38,35 @@ namespace AlleLio.Tests
             var envMan = new EnvMan();
             envMan.SendMessage("Awake");
             Assert.Equal(2880, envMan.m_dayLengthSec);
+        }
+
+        private static EnvMan YeniEnvMan()
+        {
+            var envMan = new EnvMan();
+            envMan.SendMessage("Awake");
+            return envMan;
+        }
+
+        // Bir oyun karesi: EnvMan'in Update'i, sonra eklentinin OnGUI'si; cizilenleri dondurur.
+        private static string Kare(EnvMan envMan, double saniye, EventType olay = EventType.Repaint)
+        {
+            ZNet.instance.SetNetTime(saniye);
+            envMan.SendMessage("Update");
+            Event.current.type = olay;
+            var eski = Console.Out;
+            var cizilen = new StringWriter();
+            Console.SetOut(cizilen);
+            eklenti.SendMessage("OnGUI");
+            Console.SetOut(eski);
+            return cizilen.ToString();
+        }
+
+        [Fact]
+        public void SaatCizilir()
+        {
+            var envMan = YeniEnvMan();
+            Assert.Contains("10:30", Kare(envMan, 1260));
+            Assert.Contains("11:30", Kare(envMan, 1380));
         }
     }
 }
