@@ -1,5 +1,4 @@
-// Ornek: oyunun ve BepInEx'in isini yapar. Oyuncuyu dunyaya koyar, eklentiyi yukler ve verilen her oyun
-// zamaninda (saniye) bir kare calistirir; sonunda uyur (SkipToMorning) ve bir kare daha calistirir.
+// Ornek: oyunun ve BepInEx'in isini yapar; verilen her oyun zamaninda (saniye) bir kare calistirir, sonra uyur.
 using System;
 using System.Globalization;
 using AlleLio;

@@ -56,12 +56,11 @@ namespace BepInEx.Configuration
             }
         }
 
-        // The value that the file holds for the key, or the default; the file is written back.
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, string description)
         {
             var entry = new ConfigEntry<T> { Value = defaultValue };
             if (read.TryGetValue((section, key), out string value))
-                entry.Value = (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+                entry.Value = (T)Convert.ChangeType(value, typeof(T));
             if (section != lastSection) text.Append($"[{section}]\n\n");
             lastSection = section;
             text.Append($"## {description}\n{key} = {entry.Value}\n\n");

@@ -1,5 +1,4 @@
-// Stand-in for the game's own classes that the plug-in patches and reads; the game can't be had here.
-// The host (example/ or a test) puts a player in a world and sets the game's time.
+// Stand-in for the game's classes that the plug-in patches and reads; the host sets the time.
 using System;
 using UnityEngine;
 
@@ -34,14 +33,12 @@ public class EnvMan : MonoBehaviour
 
     public float GetDayFraction() => (float)(ZNet.instance.GetTimeSeconds() % m_dayLengthSec / m_dayLengthSec);
 
-    // The first and the last quarter of the day are night.
     public bool IsNight()
     {
         float fraction = GetDayFraction();
         return fraction < 0.25f || fraction >= 0.75f;
     }
 
-    // Morning is the end of the day's first quarter.
     public void SkipToMorning()
     {
         double time = ZNet.instance.GetTimeSeconds();

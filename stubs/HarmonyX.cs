@@ -1,5 +1,4 @@
-// Stand-in for HarmonyX's Harmony.PatchAll(Type), which BepInEx ships and no registry serves.
-// Lib.Harmony does the patching: its class processor applies the [HarmonyPatch] methods of that one class.
+// Stand-in for HarmonyX's Harmony.PatchAll(Type), handed on to Lib.Harmony, which patches for real.
 using System;
 
 namespace HarmonyLib

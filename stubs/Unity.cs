@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine, which can't be had here: no renderer; GUI.DrawTexture and GUI.Label
-// each write one line to standard output telling what they draw, where and in which colour.
+// Stand-in for the Unity engine: no renderer; GUI.DrawTexture and GUI.Label print what they draw.
 using System;
 using System.Reflection;
 
@@ -7,7 +6,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour
     {
-        // Unity calls its messages (Awake, Update, OnGUI) by name, private ones too.
+        // Unity calls Awake, Update and OnGUI by name, private ones too.
         public void SendMessage(string methodName) =>
             GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
     }
@@ -29,7 +28,7 @@ namespace UnityEngine
 
     public enum TextAnchor { MiddleCenter }
 
-    public class GUIStyleState
+    public struct GUIStyleState
     {
         public Color textColor;
     }
@@ -39,17 +38,11 @@ namespace UnityEngine
         public int fontSize;
         public FontStyle fontStyle;
         public TextAnchor alignment;
-        public GUIStyleState normal = new();
+        public GUIStyleState normal;
 
         public GUIStyle() { }
 
-        public GUIStyle(GUIStyle other)
-        {
-            fontSize = other.fontSize;
-            fontStyle = other.fontStyle;
-            alignment = other.alignment;
-            normal.textColor = other.normal.textColor;
-        }
+        public GUIStyle(GUIStyle other) => (fontSize, fontStyle, alignment, normal) = (other.fontSize, other.fontStyle, other.alignment, other.normal);
     }
 
     public class GUISkin

@@ -35,9 +35,7 @@ namespace AlleLio.Tests
             Assert.False(yuklenenSaatGoster);
             Assert.Equal(new[] { ("48 Dakika Saat", ClockPlugin.ModAktif), ("48 Dakika Saat", ClockPlugin.SaatGoster) },
                 CorePlugin.Ayarlar.Select(a => (a.kategori, a.ayar)));
-            var envMan = new EnvMan();
-            envMan.SendMessage("Awake");
-            Assert.Equal(2880, envMan.m_dayLengthSec);
+            Assert.Equal(2880, YeniEnvMan().m_dayLengthSec);
         }
 
         private static EnvMan YeniEnvMan()
@@ -62,11 +60,91 @@ namespace AlleLio.Tests
         }
 
         [Fact]
+        public void GunUzunluguUpdateIle2880eDoner()
+        {
+            var envMan = YeniEnvMan();
+            envMan.m_dayLengthSec = 1200;
+            Kare(envMan, 0);
+            Assert.Equal(2880, envMan.m_dayLengthSec);
+        }
+
+        [Theory]
+        [InlineData(1680, 0.48)]
+        [InlineData(240, 0.98)]
+        [InlineData(360, 0.11)]
+        public void GokyuzuSaateUyar(double saniye, double frakisyon)
+        {
+            var envMan = YeniEnvMan();
+            Kare(envMan, saniye);
+            Assert.Equal(frakisyon, HarmonyLib.Traverse.Create(envMan).Field("m_smoothDayFraction").GetValue<float>(), 2);
+            Assert.Equal(frakisyon, envMan.GetDayFraction(), 2);
+        }
+
+        [Theory]
+        [InlineData(0, true)]
+        [InlineData(479, true)]
+        [InlineData(480, false)]
+        [InlineData(-2820, true)]
+        public void GeceSaati0ile4Arasi(double saniye, bool gece)
+        {
+            ZNet.instance.SetNetTime(saniye);
+            Assert.Equal(gece, new EnvMan().IsNight());
+        }
+
+        [Theory]
+        [InlineData(3000)]
+        [InlineData(480)]
+        public void UykuSabah4eAtlar(double saniye)
+        {
+            ZNet.instance.SetNetTime(saniye);
+            new EnvMan().SkipToMorning();
+            Assert.Equal(3360, ZNet.instance.GetTimeSeconds());
+        }
+
+        [Fact]
         public void SaatCizilir()
         {
             var envMan = YeniEnvMan();
+            var pano = new Rect(1690, 235, 210, 28);
+            Assert.Equal($"DrawTexture {pano} {new Color(0.08f, 0.08f, 0.1f, 0.78f)}\nLabel \"14:00  (Gunduz)\" {pano} {new Color(1f, 0.92f, 0.65f)}\n",
+                Kare(envMan, 1680));
+            Assert.EndsWith($"Label \"02:00  (Gece)\" {pano} {new Color(0.55f, 0.78f, 1f)}\n", Kare(envMan, 240));
+            Assert.Empty(Kare(envMan, 1680, EventType.Layout));
+            Player.m_localPlayer = null;
+            Assert.Empty(Kare(envMan, 1680));
+            Player.m_localPlayer = new Player();
+            Hud.instance = null;
+            Assert.Empty(Kare(envMan, 1680));
+            Hud.instance = new Hud();
+            // Bir saat arayla iki kare, iki saati de gosterir.
             Assert.Contains("10:30", Kare(envMan, 1260));
             Assert.Contains("11:30", Kare(envMan, 1380));
+        }
+
+        [Fact]
+        public void AyarlarModuVeSaatiKapatir()
+        {
+            try
+            {
+                ClockPlugin.SaatGoster.Value = false;
+                var envMan = YeniEnvMan();
+                Assert.Empty(Kare(envMan, 1680));
+
+                ClockPlugin.SaatGoster.Value = true;
+                ClockPlugin.ModAktif.Value = false;
+                envMan = YeniEnvMan();
+                Assert.Empty(Kare(envMan, 3000));
+                Assert.Equal(1200, envMan.m_dayLengthSec);
+                Assert.Equal(0.5, envMan.GetDayFraction(), 2);
+                Assert.False(envMan.IsNight());
+                envMan.SkipToMorning();
+                Assert.Equal(3900, ZNet.instance.GetTimeSeconds());
+            }
+            finally
+            {
+                ClockPlugin.ModAktif.Value = true;
+                ClockPlugin.SaatGoster.Value = true;
+            }
         }
     }
 }
