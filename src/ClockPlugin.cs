@@ -27,8 +27,6 @@ namespace AlleLio
         private static GUIStyle gunduzStil;
         private static GUIStyle geceStil;
 
-        public ClockPlugin() { }
-
         private void Awake()
         {
             ModAktif = Config.Bind("Genel", "ModAktif", true, "48 dakikalik 24 saat (20s gunduz / 4s gece) dongusunu acar");
