@@ -18,7 +18,7 @@ namespace AlleLio
         public static ConfigEntry<bool> SaatGoster;
 
         // ONBELLEK (OPTIMIZASYON) DEGISKENLERI
-        private static int sonDakika = -1;
+        private static int sonGunDakikasi = -1;
         private static string onbellekMetin = "";
         private static bool sonGeceDurumu = false;
 
@@ -179,9 +179,9 @@ namespace AlleLio
 
             // Metin Önbelleği: Metni saniyede 60 kez string olarak değiştirmek RAM patlatır, sadece saat veya dakika değiştiğinde değiştiririz
             int gunDakikasi = saat * 60 + dakika;
-            if (gunDakikasi != sonDakika)
+            if (gunDakikasi != sonGunDakikasi)
             {
-                sonDakika = gunDakikasi;
+                sonGunDakikasi = gunDakikasi;
                 sonGeceDurumu = (saat >= 0 && saat < 4);
                 onbellekMetin = string.Format("{0:00}:{1:00}  ({2})", saat, dakika, sonGeceDurumu ? "Gece" : "Gunduz");
             }
